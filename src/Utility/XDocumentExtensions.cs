@@ -1,0 +1,28 @@
+using System.IO;
+using System.Xml.Linq;
+using System.Xml.XPath;
+using System.Xml;
+using System.Xml.Xsl;
+
+namespace TestDox.Core.Utility
+{
+	static class XDocumentExtensions
+	{
+		/// <summary>
+		/// Applies an embedded XSLT and writes the result to outputFileName, replacing any existing
+		/// file. The stylesheet is loaded and compiled on every call.
+		/// </summary>
+		internal static void TransformTo(this XDocument doc, string transformResourceName, string outputFileName)
+		{
+			string transformXml = ResourceUtilities.GetFromResources(transformResourceName);
+
+			using (XmlWriter writer = XmlWriter.Create(outputFileName))
+			{
+				XslCompiledTransform transform = new XslCompiledTransform();
+				transform.Load(XmlReader.Create(new StringReader(transformXml)));
+
+				transform.Transform(doc.CreateReader(), writer);
+			}
+		}
+	}	
+}
