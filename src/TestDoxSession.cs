@@ -156,9 +156,9 @@ namespace TestDox.Core
                 if (Configuration.View)
                 {
                     feedback.Debug("\nOpening output...");
-                    // Process.Start on a file path opens the file with the application associated
-                    // with its extension.
-                    System.Diagnostics.Process.Start(output.OutputFile);
+                    // Through the shell, the file is handed to the desktop's opener (xdg-open on
+                    // Linux), which starts the application associated with its extension.
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(output.OutputFile) { UseShellExecute = true });
                     // The pause gives the viewer time to open the file before it may be deleted
                     // just below when /View and /NoFiles are combined, e.g. "/view /nf".
                     System.Threading.Thread.Sleep(2000);

@@ -15,8 +15,9 @@ namespace TestDox.Core.Finders
 		{			
 			List<string> testFixtures = new List<string>();
 			
-			// Add handler in case any dynamically-loaded assemblies reference external (non-GAC) assemblies which are unavailable
-			AppDomain.CurrentDomain.AssemblyResolve += (o, e) => Assembly.LoadFrom(e.Name);
+			// Add handler in case any dynamically-loaded assemblies reference external (non-GAC) assemblies which are unavailable:
+			// it loads them from the folder of the assembly that asks for them, and leaves any other to the next look-up
+			AppDomain.CurrentDomain.AssemblyResolve += (o, e) => LoadBeside(e.RequestingAssembly, new AssemblyName(e.Name).Name + ".dll");
 
 			Assembly assembly = Assembly.LoadFrom(assemblyFileName);         
 						
@@ -68,6 +69,12 @@ namespace TestDox.Core.Finders
 			}						
 			
 			return testFixtures;
+		}
+
+		private static Assembly LoadBeside(Assembly requestingAssembly, string fileName)
+		{
+			string path = requestingAssembly == null ? null : Path.Combine(Path.GetDirectoryName(requestingAssembly.Location), fileName);
+			return File.Exists(path) ? Assembly.LoadFrom(path) : null;
 		}
 	}
 }

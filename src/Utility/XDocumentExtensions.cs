@@ -16,11 +16,12 @@ namespace TestDox.Core.Utility
 		{
 			string transformXml = ResourceUtilities.GetFromResources(transformResourceName);
 
-			using (XmlWriter writer = XmlWriter.Create(outputFileName))
-			{
-				XslCompiledTransform transform = new XslCompiledTransform();
-				transform.Load(XmlReader.Create(new StringReader(transformXml)));
+			XslCompiledTransform transform = new XslCompiledTransform();
+			transform.Load(XmlReader.Create(new StringReader(transformXml)));
 
+			// The writer takes the stylesheet's own output settings (method, indent, declaration)
+			using (XmlWriter writer = XmlWriter.Create(outputFileName, transform.OutputSettings))
+			{
 				transform.Transform(doc.CreateReader(), writer);
 			}
 		}

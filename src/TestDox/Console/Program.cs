@@ -13,9 +13,7 @@ namespace TestDox.Console
             {
                 ObjectFactory.Initialize(container => {
                                                      // Log and writer types are registered by name only,
-                                                     // with no default, so the unnamed requests below
-                                                     // resolve through the missing-instance rule set
-                                                     // after loading.
+                                                     // with no default; the default is set after loading.
                                                      container.For<ILog>().Singleton().AddInstances(
                                                          i => {
                                                               i.Is.Type<FileLog>().Named("file");
@@ -44,14 +42,12 @@ namespace TestDox.Console
                     // this point would have no default to fall back on.
                     ObjectFactory.Configure(container => {
                                                     container.For<IOutputWriter>()
-                                          .MissingNamedInstanceIs
-                                            .TheInstanceNamed(session.Configuration.OutputWriterInstanceName);
+                                          .Use(c => c.GetInstance<IOutputWriter>(session.Configuration.OutputWriterInstanceName));
                     container.For<ILog>()
-                      .MissingNamedInstanceIs
-                        .TheInstanceNamed(session.Configuration.LoggerInstanceName);
+                      .Use(c => c.GetInstance<ILog>(session.Configuration.LoggerInstanceName));
                                                     });
-                    // These unnamed requests pick the instance whose name matches the
-                    // configuration value.
+                    // These unnamed requests get the default, which is the instance whose name
+                    // matches the configuration value.
                     var logger = ObjectFactory.GetInstance<ILog>();
                     var writer = ObjectFactory.GetInstance<IOutputWriter>();
 
