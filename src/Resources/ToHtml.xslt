@@ -25,10 +25,10 @@
         <xsl:for-each select="assemblies/assembly">
           <h2><xsl:value-of select="@name"/></h2>
           <xsl:for-each select="key('classes', @name)">
-            <h3><xsl:value-of select="@prettyName"/> <small> (<xsl:value-of select="@name"/>)</small></h3>
+            <h3><xsl:value-of select="@prettyName"/><small> (<xsl:value-of select="@name"/>)</small></h3>
             <ul>
               <xsl:for-each select="key('methods', concat(@assembly, '|', @name))">
-                <li><xsl:value-of select="@prettyName"/> <small> (<xsl:value-of select="@name"/>)</small></li>
+                <li><xsl:value-of select="@prettyName"/><small> (<xsl:value-of select="@name"/>)</small></li>
               </xsl:for-each>
             </ul>
           </xsl:for-each>
