@@ -6,7 +6,7 @@ namespace StructureMap
 {
     internal static class ObjectFactory
     {
-        private static Container container = new Container();
+        private static Container container;
 
         internal static void Initialize(Action<ConfigurationExpression> action)
         {
