@@ -28,6 +28,7 @@ namespace TestDox.Tests
                 start.ArgumentList.Add(arg);
             }
 
+            // The stand-in desktop opener comes first, for runs with /View
             start.Environment["PATH"] = StubsFolder + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
 
             using (var process = Process.Start(start))

@@ -14,10 +14,9 @@ namespace TestDox.Tests
         [InlineData(100, false)]
         public void Update_check_reports_a_build_newer_than_this_one_from_the_version_file(int build, bool reported)
         {
-            int port;
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             var server = new HttpListener();
             server.Prefixes.Add("http://127.0.0.1:" + port + "/");
