@@ -45,7 +45,7 @@ namespace TestDox.Core.Utility
         {
             List<string> words = name.Split(' ').ToList();
 
-            if (words.Count > 0 && IsOneOf(words.First(), leadingWords))
+            if (IsOneOf(words.First(), leadingWords))
             {
                 words.RemoveAt(0);
             }
