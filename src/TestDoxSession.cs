@@ -102,6 +102,7 @@ namespace TestDox.Core
             }
             catch (Exception e)
             {
+                Configuration = null;
                 feedback.Error("\nError occurred during TestDox configuration", e);
                 feedback.Info("Type TestDox.exe /? for command line help");
                 return false;

@@ -10,8 +10,8 @@ namespace TestDox.Core.Utility
     static class AutoUpdater
     {
         /// <summary>
-        /// Returns the remote info only when its build number is higher than this assembly's file
-        /// build number. Any failure, such as no network or a malformed file, yields null, the same
+        /// Returns the remote info only when its build number is higher than the entry assembly's
+        /// file build number. Any failure, such as no network or a malformed file, yields null, the same
         /// as no update.
         /// </summary>
         internal static LatestVersionInfo CheckForUpdate(string baseUrl)
@@ -107,9 +107,8 @@ namespace TestDox.Core.Utility
 
         private static int GetBuildNumber()
         {
-            // The build number comes from the executing assembly, while the URL uses the entry
-            // assembly, so the two can come from different files.
-            Assembly currentAssembly = Assembly.GetExecutingAssembly();
+            // The build number comes from the entry assembly, whose version file the URL names.
+            Assembly currentAssembly = Assembly.GetEntryAssembly();
             FileVersionInfo info = FileVersionInfo.GetVersionInfo(currentAssembly.Location);
 
             return info.FileBuildPart;

@@ -75,18 +75,19 @@ namespace TestDox.Core.Utility
 
 			// Does the pattern exactly match both start and end of directory once wildcard has been replaced?
 			// e.g. pattern = "E:\\Projects\\TestDox\\Tests\\*\\Release\\"
-			if (aDirectory.StartsWith(part0, StringComparison.InvariantCultureIgnoreCase) && aDirectory.EndsWith(part1, StringComparison.InvariantCultureIgnoreCase))
+			// The start and the end may not overlap: "C:\\ab*b" does not match "C:\\ab".
+			if (aDirectory.StartsWith(part0, StringComparison.InvariantCultureIgnoreCase) && aDirectory.Length >= part0.Length + part1.Length && aDirectory.EndsWith(part1, StringComparison.InvariantCultureIgnoreCase))
 			{
 				return true;
 			}            
 
 			// Does the pattern partially match the directory
 			// e.g. pattern = "E:\\Projects\\TestDox\\*\\Release\\*" but directory = "E:\\Projects\\TestDox\\Tests\\Bin\\Release\\foo"
-			if (aDirectory.StartsWith(part0, StringComparison.InvariantCultureIgnoreCase) && aDirectory.IndexOf(part1, StringComparison.InvariantCultureIgnoreCase) >= 0 && !aDirectory.EndsWith(part1, StringComparison.InvariantCultureIgnoreCase))
+			if (aDirectory.StartsWith(part0, StringComparison.InvariantCultureIgnoreCase) && aDirectory.IndexOf(part1, part0.Length, StringComparison.InvariantCultureIgnoreCase) >= 0 && !aDirectory.EndsWith(part1, StringComparison.InvariantCultureIgnoreCase))
 			{
-				// Reached only when part1 occurs inside the directory but not at its end, such as
-				// a subfolder below a matched one.
-				int patternIndex = aDirectory.IndexOf(part1, StringComparison.InvariantCultureIgnoreCase);
+				// Reached only when part1 occurs after part0 inside the directory but not at its end,
+				// such as a subfolder below a matched one.
+				int patternIndex = aDirectory.IndexOf(part1, part0.Length, StringComparison.InvariantCultureIgnoreCase);
 				string remainingPath = aDirectory.Substring(patternIndex);
 
 				return remainingPath.StartsWith(part1, StringComparison.InvariantCultureIgnoreCase);

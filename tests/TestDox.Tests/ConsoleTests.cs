@@ -54,10 +54,12 @@ namespace TestDox.Tests
 
             string recursive = TestDoxRun.Console(root, "/P:" + pattern, "/R", "/F:Sample*.dll;*.none", "/FV:Max", "/NC");
             string flat = TestDoxRun.Console(root, "/P:" + pattern, "/NC");
+            string overlapping = TestDoxRun.Console(root, "/P:" + Path.Combine(root, "project*ject"), "/R", "/NC");
 
             Assert.Contains("Found 1 assemblies", recursive);
             Assert.Contains("Found 2 test classes and 3 test methods", recursive);
             Assert.Contains("Found 0 test classes", flat);
+            Assert.Contains("Found 0 test classes", overlapping);
         }
 
         [Fact]

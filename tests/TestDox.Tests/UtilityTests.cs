@@ -1,5 +1,7 @@
+using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using TestDox.Core.Utility;
@@ -10,10 +12,11 @@ namespace TestDox.Tests
     public class UtilityTests
     {
         [Theory]
-        [InlineData(101, true)]
-        [InlineData(100, false)]
-        public void Update_check_reports_a_build_newer_than_this_one_from_the_version_file(int build, bool reported)
+        [InlineData(1, true)]
+        [InlineData(0, false)]
+        public void Update_check_reports_a_build_newer_than_the_entry_program_from_its_version_file(int newer, bool reported)
         {
+            int build = FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location).FileBuildPart + newer;
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -35,7 +38,7 @@ namespace TestDox.Tests
 
             Assert.Matches("^/update/[a-z.]+/[0-9]+/version.xml$", served.Result);
             Assert.Equal(reported, info != null);
-            Assert.Equal(reported ? "Build 101 is out" : null, info?.Message);
+            Assert.Equal(reported ? "Build " + build + " is out" : null, info?.Message);
         }
 
         [Fact]
