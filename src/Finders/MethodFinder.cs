@@ -20,7 +20,7 @@ namespace TestDox.Core.Finders
         internal static IEnumerable<string> FindMethods(string assemblyFileName, string className, params string[] methodAttributes)
         {
             // Methods are added in the order GetMethods returns them; they are not sorted here.
-            var out1 = new List<string>();
+            var testMethods = new List<string>();
 
             // load assembly
             var assembly = Assembly.LoadFile(assemblyFileName);
@@ -55,10 +55,10 @@ namespace TestDox.Core.Finders
                                     // Both "Test" and "TestAttribute" forms match,
                                     // case-insensitively, but only as the whole last part: "Test"
                                     // does not match ".TestMethodAttribute".
-                                    string checkfor1 = "." + testMethodAttrib;
-                                    string checkfor2 = checkfor1 + "Attribute";
+                                    string rawAttribute = "." + testMethodAttrib;
+                                    string fullAttribute = rawAttribute + "Attribute";
 
-                                    if (attrib.Equals(checkfor1, StringComparison.InvariantCultureIgnoreCase) || attrib.Equals(checkfor2, StringComparison.InvariantCultureIgnoreCase))
+                                    if (attrib.Equals(rawAttribute, StringComparison.InvariantCultureIgnoreCase) || attrib.Equals(fullAttribute, StringComparison.InvariantCultureIgnoreCase))
                                     {
                                         isMatch = true;
                                         break;
@@ -73,13 +73,13 @@ namespace TestDox.Core.Finders
                     {
                         // Only the name is kept, so overloads of a test method appear more than
                         // once.
-                        out1.Add(method.Name);
+                        testMethods.Add(method.Name);
                     }
                 }
             }
 
             // return matches
-            return out1;
+            return testMethods;
         }
     }
 }
