@@ -85,14 +85,14 @@ namespace TestDox.Core.Utility
 
         private static string GetVersionCheckUrl(string baseUrl)
         {            
-            string identifier = GetApplicationIdentifer();
+            string identifier = GetApplicationIdentifier();
 
             string url = string.Format("{0}/{1}/version.xml", baseUrl, identifier);
 
             return url;
         }
 
-        private static string GetApplicationIdentifer()
+        private static string GetApplicationIdentifier()
         {
             Assembly currentAssembly = Assembly.GetEntryAssembly();
             FileVersionInfo info = FileVersionInfo.GetVersionInfo(currentAssembly.Location);
@@ -100,9 +100,7 @@ namespace TestDox.Core.Utility
             // Uses the entry assembly's original file name, lower-cased and without extension, so
             // "Tool.exe" becomes "tool".
             string name = Path.GetFileNameWithoutExtension(info.OriginalFilename).ToLower();
-            string retValue = string.Format("{0}/{1}", name, info.ProductMajorPart);
-
-            return retValue;
+            return string.Format("{0}/{1}", name, info.ProductMajorPart);
         }
 
         private static int GetBuildNumber()
