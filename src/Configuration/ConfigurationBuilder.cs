@@ -54,7 +54,7 @@ namespace TestDox.Core.Configuration
 					}
 					else
 					{
-						feedback.Debug("  {0} = {1}", key, arguments[key].ToString());
+						feedback.Debug("  {0} = {1}", key, arguments[key]);
 					}
 				}
 
