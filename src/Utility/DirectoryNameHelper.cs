@@ -56,41 +56,41 @@ namespace TestDox.Core.Utility
 				throw new ArgumentException("Invalid pattern specified - only one wilcard is allowed", "pattern");
 			}
 
-			string part0 = aPatterns.First();
-			string part1 = aPatterns.Last();
+			string startPart = aPatterns.First();
+			string endPart = aPatterns.Last();
 			
-			if (string.IsNullOrEmpty(part0))
+			if (string.IsNullOrEmpty(startPart))
 			{
 				throw new ArgumentException("Invalid pattern specified - cannot begin with a wildcard", "pattern");
 			}
 
 			// Does the pattern end with a trailing wildcard?
 			// e.g. pattern = "E:\\Projects\\TestDox\\Tests\\Bin\\Release\\*"
-			if (aDirectory.StartsWith(part0, StringComparison.InvariantCultureIgnoreCase) && part1 == "\\")
+			if (aDirectory.StartsWith(startPart, StringComparison.InvariantCultureIgnoreCase) && endPart == "\\")
 			{
-				// part1 is "\" when the wildcard came last, because the slash was appended. Any
-				// directory starting with part0 then matches.
+				// endPart is "\" when the wildcard came last, because the slash was appended. Any
+				// directory starting with startPart then matches.
 				return true;                
 			}
 
 			// Does the pattern exactly match both start and end of directory once wildcard has been replaced?
 			// e.g. pattern = "E:\\Projects\\TestDox\\Tests\\*\\Release\\"
 			// The start and the end may not overlap: "C:\\ab*b" does not match "C:\\ab".
-			if (aDirectory.StartsWith(part0, StringComparison.InvariantCultureIgnoreCase) && aDirectory.Length >= part0.Length + part1.Length && aDirectory.EndsWith(part1, StringComparison.InvariantCultureIgnoreCase))
+			if (aDirectory.StartsWith(startPart, StringComparison.InvariantCultureIgnoreCase) && aDirectory.Length >= startPart.Length + endPart.Length && aDirectory.EndsWith(endPart, StringComparison.InvariantCultureIgnoreCase))
 			{
 				return true;
 			}            
 
 			// Does the pattern partially match the directory
 			// e.g. pattern = "E:\\Projects\\TestDox\\*\\Release\\*" but directory = "E:\\Projects\\TestDox\\Tests\\Bin\\Release\\foo"
-			if (aDirectory.StartsWith(part0, StringComparison.InvariantCultureIgnoreCase) && aDirectory.IndexOf(part1, part0.Length, StringComparison.InvariantCultureIgnoreCase) >= 0 && !aDirectory.EndsWith(part1, StringComparison.InvariantCultureIgnoreCase))
+			if (aDirectory.StartsWith(startPart, StringComparison.InvariantCultureIgnoreCase) && aDirectory.IndexOf(endPart, startPart.Length, StringComparison.InvariantCultureIgnoreCase) >= 0 && !aDirectory.EndsWith(endPart, StringComparison.InvariantCultureIgnoreCase))
 			{
-				// Reached only when part1 occurs after part0 inside the directory but not at its end,
-				// such as a subfolder below a matched one.
-				int patternIndex = aDirectory.IndexOf(part1, part0.Length, StringComparison.InvariantCultureIgnoreCase);
+				// Reached only when endPart occurs after startPart inside the directory but not at
+				// its end, such as a subfolder below a matched one.
+				int patternIndex = aDirectory.IndexOf(endPart, startPart.Length, StringComparison.InvariantCultureIgnoreCase);
 				string remainingPath = aDirectory.Substring(patternIndex);
 
-				return remainingPath.StartsWith(part1, StringComparison.InvariantCultureIgnoreCase);
+				return remainingPath.StartsWith(endPart, StringComparison.InvariantCultureIgnoreCase);
 			}
 						
 			return false;
